@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace CancelBid
+{
+    public partial class dlgConfig : Form
+    {
+        public dlgConfig()
+        {
+            InitializeComponent();
+        }
+
+        private void dlgConfig_Load(object sender, EventArgs e)
+        {
+            txtUrl.Text = (string)GetConfigKey().GetValue("url", "");
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            RegistryKey key = GetConfigKey();
+            if (txtUrl.Text.Trim() == "")
+            {
+                key.DeleteValue("url", false);
+            }
+            else
+            {
+                key.SetValue("url", txtUrl.Text.Trim());
+            }
+            DialogResult = DialogResult.OK;
+        }
+
+        private RegistryKey GetConfigKey()
+        {
+            return Registry.CurrentUser.CreateSubKey("Software\\" + Application.CompanyName + "\\config");
+        }
+    }
+}
