@@ -2788,6 +2788,7 @@ namespace CancelBid
 			this.ClientSize = new System.Drawing.Size(282, 69);
 			this.Controls.Add(this.webBrowser1);
 			this.Name = "Form1";
+			this.ShowInTaskbar = false;
 			this.Text = "Form1";
 			this.Load += new System.EventHandler(this.Form1_Load);
 			this.Shown += new System.EventHandler(this.Form1_Shown);

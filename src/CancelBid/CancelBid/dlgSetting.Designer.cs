@@ -134,7 +134,6 @@ namespace CancelBid
             this.nudTotalGoodRating.Name = "nudTotalGoodRating";
             this.nudTotalGoodRating.Maximum = new decimal(new int[] { 999999, 0, 0, 0 });
             this.nudTotalGoodRating.Size = new System.Drawing.Size(80, 22);
-            this.nudTotalGoodRating.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudTotalGoodRating.TabIndex = 9;
             // 
             // lblTotalBadRating
@@ -150,7 +149,6 @@ namespace CancelBid
             this.nudTotalBadRating.Name = "nudTotalBadRating";
             this.nudTotalBadRating.Maximum = new decimal(new int[] { 999999, 0, 0, 0 });
             this.nudTotalBadRating.Size = new System.Drawing.Size(80, 22);
-            this.nudTotalBadRating.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudTotalBadRating.TabIndex = 11;
             // 
             // chkBlacklist
@@ -174,7 +172,6 @@ namespace CancelBid
             this.nudIntervalCheckInterval.Name = "nudIntervalCheckInterval";
             this.nudIntervalCheckInterval.Maximum = new decimal(new int[] { 1440, 0, 0, 0 });
             this.nudIntervalCheckInterval.Size = new System.Drawing.Size(80, 22);
-            this.nudIntervalCheckInterval.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudIntervalCheckInterval.TabIndex = 14;
             // 
             // chkHighestLimitedInterval
@@ -206,7 +203,6 @@ namespace CancelBid
             this.nudCriticalTime.Name = "nudCriticalTime";
             this.nudCriticalTime.Maximum = new decimal(new int[] { 1440, 0, 0, 0 });
             this.nudCriticalTime.Size = new System.Drawing.Size(80, 22);
-            this.nudCriticalTime.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudCriticalTime.TabIndex = 18;
             // 
             // lblWatchCriticalInterval
@@ -223,7 +219,6 @@ namespace CancelBid
             this.nudWatchCriticalInterval.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
             this.nudWatchCriticalInterval.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.nudWatchCriticalInterval.Size = new System.Drawing.Size(80, 22);
-            this.nudWatchCriticalInterval.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudWatchCriticalInterval.TabIndex = 20;
             // 
             // chkHighestLimitedCritical
@@ -255,7 +250,6 @@ namespace CancelBid
             this.nudDeadZone.Name = "nudDeadZone";
             this.nudDeadZone.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
             this.nudDeadZone.Size = new System.Drawing.Size(80, 22);
-            this.nudDeadZone.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudDeadZone.TabIndex = 24;
             // 
             // lblRetryMaximum
@@ -271,7 +265,6 @@ namespace CancelBid
             this.nudRetryMaximum.Name = "nudRetryMaximum";
             this.nudRetryMaximum.Maximum = new decimal(new int[] { 100, 0, 0, 0 });
             this.nudRetryMaximum.Size = new System.Drawing.Size(80, 22);
-            this.nudRetryMaximum.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudRetryMaximum.TabIndex = 26;
             // 
             // lblRetryInterval
@@ -287,7 +280,6 @@ namespace CancelBid
             this.nudRetryInterval.Name = "nudRetryInterval";
             this.nudRetryInterval.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
             this.nudRetryInterval.Size = new System.Drawing.Size(80, 22);
-            this.nudRetryInterval.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudRetryInterval.TabIndex = 28;
             // 
             // lblWaitYDNApi
@@ -303,7 +295,6 @@ namespace CancelBid
             this.nudWaitYDNApi.Name = "nudWaitYDNApi";
             this.nudWaitYDNApi.Maximum = new decimal(new int[] { 60000, 0, 0, 0 });
             this.nudWaitYDNApi.Size = new System.Drawing.Size(80, 22);
-            this.nudWaitYDNApi.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudWaitYDNApi.TabIndex = 30;
             // 
             // btnOK
