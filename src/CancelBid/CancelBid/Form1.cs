@@ -1057,7 +1057,7 @@ namespace CancelBid
 					StackTrace sf = new StackTrace();
 					msg += "\n場所 " + sf.GetFrame(0).GetMethod().ToString();
 				}
-				throw new Exception(msg);
+				throw new Exception(msg, exp);
 			}
 		}
 
@@ -1182,10 +1182,10 @@ namespace CancelBid
 			catch (Exception exp)
 			{
 				ques = exp.Message;
-				if (exp.GetType() == typeof(WebException))
+				if (exp.InnerException is WebException)
 				{
 					unauthorized = "";
-					if (oautherror.GetOAuthAPIError((WebException)exp, ref unauthorized) == OAuthAPIError.Code.Unauthorized)
+					if (oautherror.GetOAuthAPIError((WebException)exp.InnerException, ref unauthorized) == OAuthAPIError.Code.Unauthorized)
 						ques += "\nOAuth oauth_problem=" + unauthorized;
 				}
 				return ques;
