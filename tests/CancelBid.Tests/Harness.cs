@@ -209,6 +209,22 @@ namespace CancelBid.Tests
 			Pump(delegate { return !Busy; });
 		}
 
+		// The logged bids: auction/bidder/actually cancelled.
+		protected string Log()
+		{
+			return string.Join(" ", form.CancelList.ConvertAll(delegate(Form1.CancelData d) { return d.AuctionID + "/" + d.Bidder + "/" + d.actual; }).ToArray());
+		}
+
+		protected bool Watching
+		{
+			get { return (int)Call(form, "GetCurState") == 0 && ((Form1.BaseTimer)Get(form, "bstmr")).tmr.Enabled; }
+		}
+
+		protected string LoggedInAs()
+		{
+			return Regex.Match(form.GetPage("http://user.auctions.yahoo.co.jp/jp/show/mystatus", false), "ログイン中：(\\w+)").Groups[1].Value;
+		}
+
 		protected static void Pump(Func<bool> until)
 		{
 			DateTime end = DateTime.Now.AddSeconds(60);
