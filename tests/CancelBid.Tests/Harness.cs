@@ -34,13 +34,19 @@ namespace CancelBid.Tests
 		private List<Form> done;
 		private Exception failure;
 
-		[SetUp]
-		public void SetUp()
+		// What a start leaves: the registry values, CancelBid.dat and the saved tokens.
+		private static void Clean()
 		{
 			Registry.CurrentUser.DeleteSubKeyTree("Software\\" + Company, false);
 			File.Delete(Path.Combine(Bin, "CancelBid.dat"));
 			foreach (string id in new string[] { "taro", "hanako" })
 				File.Delete(TokenFile(id));
+		}
+
+		[SetUp]
+		public void SetUp()
+		{
+			Clean();
 			dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			File.Copy(Path.Combine(Bin, "../stubs/yahoo/config.xml"), Path.Combine(dir, "config.xml"));
@@ -65,6 +71,8 @@ namespace CancelBid.Tests
 				f.Dispose();
 			if (server != null && !server.HasExited)
 				server.Kill();
+			Directory.Delete(dir, true);
+			Clean();
 			if (failure != null)
 				throw failure;
 		}
