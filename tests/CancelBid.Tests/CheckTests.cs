@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -90,6 +92,79 @@ namespace CancelBid.Tests
 			WebRequest.DefaultWebProxy = proxy;
 			Click(form, "tmiRestart");
 			Assert.IsTrue(Watching);
+		}
+
+		// JOBS 4, 15: a critical watch tick that fails goes on in the retry channel; once that succeeds the interval and critical checks fire again.
+		[Test]
+		public void CriticalWatchGoesOnAfterASuccessfulRetry()
+		{
+			StartWatching(Auction("a1", "taro", 60, "bad1"));
+			IWebProxy proxy = WebRequest.DefaultWebProxy;
+			WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 9);
+			Call(form, "bstmr_Tick", 1);
+			WebRequest.DefaultWebProxy = proxy;
+			Call(form, "bstmr_Tick", 3);
+			Form1.BaseTimer bstmr = (Form1.BaseTimer)Get(form, "bstmr");
+			bstmr.channel[0].count = 1;
+			Call(bstmr, "tmr_Tick", null, EventArgs.Empty);
+			Assert.IsTrue(Busy, "the interval check fires");
+			Pump(delegate { return !Busy; });
+			Assert.AreEqual("a1/bad1/False", Log());
+		}
+
+		// A proxy that answers every request with 500 Internal Server Error.
+		private static TcpListener ServerError()
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			Thread thread = new Thread(delegate()
+			{
+				try
+				{
+					while (true)
+					{
+						using (Socket s = listener.AcceptSocket())
+						{
+							string request = "";
+							byte[] buf = new byte[4096];
+							int n = 1;
+							while (n > 0 && !request.Contains("\r\n\r\n"))
+								request += Encoding.ASCII.GetString(buf, 0, n = s.Receive(buf));
+							s.Send(Encoding.ASCII.GetBytes("HTTP/1.1 500 Internal Server Error\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+						}
+					}
+				}
+				catch (SocketException)
+				{
+				}
+			});
+			thread.IsBackground = true;
+			thread.Start();
+			WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+			return listener;
+		}
+
+		// JOB 15: an API that keeps answering 500 is retried Retry.maximum times, then the check ends in the error state.
+		[Test]
+		public void ServerErrorIsRetriedThenStops()
+		{
+			StartWatching();
+			int retries = 0;
+			((WebUtility)Get(Get(form, "checkbid"), "webutl")).StartRetry += delegate { retries++; };
+			IWebProxy proxy = WebRequest.DefaultWebProxy;
+			TcpListener listener = ServerError();
+			try
+			{
+				Check(0);
+			}
+			finally
+			{
+				WebRequest.DefaultWebProxy = proxy;
+				listener.Stop();
+			}
+			Assert.AreEqual(2, retries);
+			Assert.That(seen, Has.Some.StringStarting("例外の発生により機能を停止しました。").And.StringContaining("(500)"));
+			Assert.AreEqual(3, Call(form, "GetCurState"));
 		}
 
 		// JOB 14: 終了する during a check waits for it, saves CancelBid.dat and ends.

@@ -104,7 +104,7 @@ namespace CancelBid.Tests
 			if (builtin)
 				apps += ",{'appid':'YOUR_APP_ID','consumer_key':'YOUR_CONSUMER_KEY','consumer_secret':'YOUR_CONSUMER_SECRET'}";
 			string data = "{'token_lifetime':" + lifetime + ",'applications':[" + apps + "],'users':["
-				+ "{'id':'taro','password':'taro-pw','good':50,'bad':0},{'id':'hanako','password':'hanako-pw','good':50,'bad':0},"
+				+ "{'id':'taro','password':'" + Password("taro") + "','good':50,'bad':0},{'id':'hanako','password':'" + Password("hanako") + "','good':50,'bad':0},"
 				+ "{'id':'good','password':'x','good':30,'bad':0},{'id':'bad1','password':'x','good':1,'bad':3},"
 				+ "{'id':'bad2','password':'x','good':0,'bad':2},{'id':'bad3','password':'x','good':0,'bad':5}],"
 				+ "'auctions':[" + string.Join(",", auctions) + "]}";
@@ -131,9 +131,10 @@ namespace CancelBid.Tests
 				+ ",'bids':[" + (bids.Length > 0 ? "'" + string.Join("','", bids) + "'" : "") + "]}";
 		}
 
+		// A password with the form's reserved characters.
 		protected static string Password(string id)
 		{
-			return id + "-pw";
+			return id + "&pw+1";
 		}
 
 		protected static Form1.Setting Setting(params string[] ids)
@@ -175,7 +176,7 @@ namespace CancelBid.Tests
 			WebClient wc = new WebClient();
 			wc.Proxy = null;
 			wc.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
-			string page = wc.UploadString("http://127.0.0.1:" + port + "/oauth/v2/request_auth", "oauth_token=" + form.response["oauth_token"] + "&login=" + id + "&passwd=" + Password(id));
+			string page = wc.UploadString("http://127.0.0.1:" + port + "/oauth/v2/request_auth", "oauth_token=" + form.response["oauth_token"] + "&login=" + id + "&passwd=" + Uri.EscapeDataString(Password(id)));
 			return Regex.Match(page, "id=\"verifier\">(\\w+)<").Groups[1].Value;
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -45,7 +46,7 @@ namespace CancelBid.Tests
 			return sb.ToString();
 		}
 
-		// JOB 14: CancelBid.dat, written at the exit and read at the start, keeps every field of the settings.
+		// JOB 14: CancelBid.dat, written at the exit and read at the start, keeps every field of the settings, the passwords encrypted.
 		[Test]
 		public void CancelBidDatKeepsEverySetting()
 		{
@@ -65,6 +66,7 @@ namespace CancelBid.Tests
 			s.WaitYDNApi = 250;
 			a.setting.Copy(s);
 			Call(a, "SaveSetting");
+			StringAssert.DoesNotContain(Password("taro"), File.ReadAllText(Path.Combine(Bin, "CancelBid.dat")), "no password in the clear");
 
 			Form1 b = new Form1();
 			Assert.IsTrue((bool)Call(b, "LoadSetting"));

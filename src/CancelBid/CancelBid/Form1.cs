@@ -10,6 +10,7 @@ using System.Text;
 using OAuth;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Security.Cryptography;
 using System.Diagnostics;
 using System.Collections.Specialized;
 using System.Runtime.InteropServices;
@@ -500,9 +501,10 @@ namespace CancelBid
 
 		private bool LoadSetting()
 		{
+			FileStream fs = null;
 			try
 			{
-				FileStream fs = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "CancelBid.dat", FileMode.Open);
+				fs = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "CancelBid.dat", FileMode.Open);
 				BinaryFormatter formatter = new BinaryFormatter();
 				formatter.Binder = new SettingBinder();
 
@@ -513,6 +515,8 @@ namespace CancelBid
 			}
 			catch (Exception)
 			{
+				if (fs != null)
+					fs.Close();
 				return false;
 			}
 		}
@@ -634,7 +638,7 @@ namespace CancelBid
 				for (int i = 0; i < LoginData.Count; i++)
 				{
 					formatter.Serialize(fs, LoginData.GetKey(i));
-					formatter.Serialize(fs, LoginData.GetValues(i)[0]);
+					formatter.Serialize(fs, ProtectedData.Protect(Encoding.UTF8.GetBytes(LoginData.GetValues(i)[0]), null, DataProtectionScope.CurrentUser));
 				}
 				formatter.Serialize(fs, SelectedLogin);
 
@@ -668,7 +672,8 @@ namespace CancelBid
 				for (int i = 0; i < count; i++)
 				{
 					value1 = (string)formatter.Deserialize(fs);
-					value2 = (string)formatter.Deserialize(fs);
+					object value = formatter.Deserialize(fs);
+					value2 = (value is byte[] ? Encoding.UTF8.GetString(ProtectedData.Unprotect((byte[])value, null, DataProtectionScope.CurrentUser)) : (string)value);
 					LoginData.Add(value1, value2);
 				}
 				SelectedLogin = (int)formatter.Deserialize(fs);
@@ -983,9 +988,10 @@ namespace CancelBid
 
 			req.CookieContainer = new System.Net.CookieContainer();
 			req.CookieContainer.Add(Cookies.GetCookies(req.RequestUri));
+			HttpWebResponse rsp = null;
 			try
 			{
-				HttpWebResponse rsp = (HttpWebResponse)req.GetResponse();
+				rsp = (HttpWebResponse)req.GetResponse();
 
 				Cookies.Add(req.CookieContainer.GetCookies(req.RequestUri));
 
@@ -1001,6 +1007,8 @@ namespace CancelBid
 			}
 			catch (Exception exp)
 			{
+				if (rsp != null)
+					rsp.Close();
 				string msg = exp.Message;
 
 				if (!wrap)
@@ -1027,6 +1035,7 @@ namespace CancelBid
 			req.CookieContainer = new System.Net.CookieContainer();
 			req.CookieContainer.Add(Cookies.GetCookies(req.RequestUri));
 
+			HttpWebResponse rsp = null;
 			try
 			{
 				Stream stream = req.GetRequestStream();
@@ -1034,7 +1043,7 @@ namespace CancelBid
 				file1.Write(data);
 				file1.Close();
 
-				HttpWebResponse rsp = (HttpWebResponse)req.GetResponse();
+				rsp = (HttpWebResponse)req.GetResponse();
 
 				Cookies.Add(req.CookieContainer.GetCookies(req.RequestUri));
 
@@ -1050,6 +1059,8 @@ namespace CancelBid
 			}
 			catch (Exception exp)
 			{
+				if (rsp != null)
+					rsp.Close();
 				string msg = exp.Message;
 
 				if (!wrap)
@@ -1075,7 +1086,7 @@ namespace CancelBid
 				data += "&.challenge=" + GetNameValue(src, "<input type=\"hidden\" name=\".challenge\" value=\"", "\">");
 				data += "&.albatross=" + HttpUtility.UrlEncode(GetNameValue(src, "document.getElementsByName(\".albatross\")[0].value = \"", "\";"), Encoding.GetEncoding("EUC-JP"));
 
-				data += "&login=" + id + "&passwd=" + pass;
+				data += "&login=" + id + "&passwd=" + HttpUtility.UrlEncode(pass, Encoding.GetEncoding("EUC-JP"));
 
 				src = PostData("https://login.yahoo.co.jp/config/login?", data, false);
 				if (src != "" && src.IndexOf("正しくありません") < 0)
@@ -1378,6 +1389,11 @@ namespace CancelBid
 								//ここで 5 分前か判定
 								if (CheckCritical() == true)
 									StartCheckBid(CheckBid.CheckType.Critical);
+								if (bstmr.channel[(int)BaseCounter.Retry].enabled != BaseTimer.Counter.Ctrl.NA)
+								{
+									bstmr.channel[(int)BaseCounter.Interval].enabled = BaseTimer.Counter.Ctrl.Count | BaseTimer.Counter.Ctrl.Enent;
+									bstmr.channel[(int)BaseCounter.Critical].enabled = BaseTimer.Counter.Ctrl.Count | BaseTimer.Counter.Ctrl.Enent;
+								}
 								bstmr.channel[(int)BaseCounter.Retry].enabled = BaseTimer.Counter.Ctrl.NA;
 							}
 							catch (Exception exp)
@@ -2123,9 +2139,10 @@ namespace CancelBid
 
 				wtctchkbid.state = WaitCtrl.StateType.Go;
 
+				webutl.InitRetry();
 				while (!exit)
 				{
-					webutl.InitRetry();
+					HttpWebResponse rsp = null;
 					try
 					{
 						while (wtctchkbid.state == WaitCtrl.StateType.Wait)
@@ -2162,7 +2179,7 @@ namespace CancelBid
 						req.CookieContainer = new System.Net.CookieContainer();
 						req.CookieContainer.Add(mainform.Cookies.GetCookies(req.RequestUri));
 
-						HttpWebResponse rsp = (HttpWebResponse)req.GetResponse();
+						rsp = (HttpWebResponse)req.GetResponse();
 
 						mainform.Cookies.Add(req.CookieContainer.GetCookies(req.RequestUri));
 
@@ -2351,6 +2368,7 @@ namespace CancelBid
 						rdr.Close();
 						stream.Close();
 						rsp.Close();
+						webutl.InitRetry();
 
 						switch (interrupt)
 						{
@@ -2382,6 +2400,8 @@ namespace CancelBid
 					}
 					catch (Exception exp)
 					{
+						if (rsp != null)
+							rsp.Close();
 						if (exp.GetType().Name == "WebException")
 						{
 							string unauthorized = "";

@@ -13,7 +13,9 @@ namespace CancelBid
 
         private void dlgConfig_Load(object sender, EventArgs e)
         {
-            txtUrl.Text = (string)GetConfigKey().GetValue("url", "");
+            RegistryKey key = GetConfigKey();
+            txtUrl.Text = (string)key.GetValue("url", "");
+            key.Close();
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -27,6 +29,7 @@ namespace CancelBid
             {
                 key.SetValue("url", txtUrl.Text.Trim());
             }
+            key.Close();
             DialogResult = DialogResult.OK;
         }
 

@@ -427,9 +427,10 @@ namespace CancelBid
             oDlg.ShowHelp = false;
             if (oDlg.ShowDialog() == DialogResult.OK)
             {
+                StreamWriter sw = null;
                 try
                 {
-                    StreamWriter sw = new StreamWriter(oDlg.FileName, false, Encoding.GetEncoding("Shift-Jis")); 
+                    sw = new StreamWriter(oDlg.FileName, false, Encoding.GetEncoding("Shift-Jis")); 
                     sw.WriteLine("<html>");
                     sw.WriteLine("<head>");
                     sw.WriteLine("<title>" + Application.ProductName + " " + DateTime.Now.ToString("yy/MM/dd H:mm") + "</title>");
@@ -533,6 +534,8 @@ namespace CancelBid
                 }
                 catch(Exception ex)
                 {
+                    if (sw != null)
+                        sw.Close();
                     MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }

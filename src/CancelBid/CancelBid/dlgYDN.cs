@@ -26,6 +26,7 @@ namespace CancelBid
             {
                 txt[i].Text = (string)key.GetValue(names[i], "");
             }
+            key.Close();
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -43,6 +44,7 @@ namespace CancelBid
             if (n != 0 && n != txt.Length)
             {
                 MessageBox.Show("アプリケーションID、コンシューマキー、コンシューマシークレットをすべて入力してください。\nすべて空欄にすると組み込みのアプリケーションIDを使います。", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                key.Close();
                 return;
             }
             for (int i = 0; i < names.Length; i++)
@@ -56,6 +58,7 @@ namespace CancelBid
                     key.SetValue(names[i], txt[i].Text.Trim());
                 }
             }
+            key.Close();
             DialogResult = DialogResult.OK;
         }
 
