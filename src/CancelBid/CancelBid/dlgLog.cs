@@ -534,8 +534,14 @@ namespace CancelBid
                 }
                 catch(Exception ex)
                 {
-                    if (sw != null)
-                        sw.Close();
+                    try
+                    {
+                        if (sw != null)
+                            sw.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
                     MessageBox.Show(ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
