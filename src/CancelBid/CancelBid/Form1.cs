@@ -1390,10 +1390,7 @@ namespace CancelBid
 								if (CheckCritical() == true)
 									StartCheckBid(CheckBid.CheckType.Critical);
 								if (bstmr.channel[(int)BaseCounter.Retry].enabled != BaseTimer.Counter.Ctrl.NA)
-								{
-									bstmr.channel[(int)BaseCounter.Interval].enabled = BaseTimer.Counter.Ctrl.Count | BaseTimer.Counter.Ctrl.Enent;
-									bstmr.channel[(int)BaseCounter.Critical].enabled = BaseTimer.Counter.Ctrl.Count | BaseTimer.Counter.Ctrl.Enent;
-								}
+									SetBaseCounter();
 								bstmr.channel[(int)BaseCounter.Retry].enabled = BaseTimer.Counter.Ctrl.NA;
 							}
 							catch (Exception exp)
