@@ -11,7 +11,7 @@ namespace CancelBid.Tests
 {
 	public class CheckTests : Harness
 	{
-		// JOBS 3, 9: the interval check reads every page, logs or cancels only the bidders whose rating breaks the settings,
+		// The interval check reads every page, logs or cancels only the bidders whose rating breaks the settings,
 		// the highest only when so set, each bidder once; with the log window open the rows come in live.
 		[Test]
 		public void IntervalCheckCancelsOnlyBiddersThatBreakTheRules()
@@ -40,7 +40,7 @@ namespace CancelBid.Tests
 			Assert.IsTrue(Watching);
 		}
 
-		// JOBS 4, 5: an auction ending within CriticalTime and outside DeadZone starts the critical check, which goes over it until none is left.
+		// An auction ending within CriticalTime and outside DeadZone starts the critical check, which goes over it until none is left.
 		[Test]
 		public void CriticalWatchChecksAuctionsAboutToEnd()
 		{
@@ -63,7 +63,7 @@ namespace CancelBid.Tests
 			Assert.AreEqual(0, Call(form, "GetCurState"));
 		}
 
-		// JOB 6: an expired access token is renewed with the session handle and saved, and the check goes on.
+		// An expired access token is renewed with the session handle and saved, and the check goes on.
 		[Test]
 		public void ExpiredTokenIsRenewedDuringTheCheck()
 		{
@@ -77,7 +77,7 @@ namespace CancelBid.Tests
 			Assert.IsTrue(Watching);
 		}
 
-		// JOBS 13, 15: a check that cannot reach the server ends in the error state with the message; 再開する leaves it.
+		// A check that cannot reach the server ends in the error state with the message; 再開する leaves it.
 		[Test]
 		public void FailedCheckStopsUntilRestart()
 		{
@@ -94,7 +94,7 @@ namespace CancelBid.Tests
 			Assert.IsTrue(Watching);
 		}
 
-		// JOBS 4, 15: a critical watch tick that fails goes on in the retry channel; once that succeeds the interval and critical checks fire again.
+		// A critical watch tick that fails goes on in the retry channel; once that succeeds the interval and critical checks fire again.
 		[Test]
 		public void CriticalWatchGoesOnAfterASuccessfulRetry()
 		{
@@ -144,7 +144,7 @@ namespace CancelBid.Tests
 			return listener;
 		}
 
-		// JOB 15: an API that keeps answering 500 is retried Retry.maximum times, then the check ends in the error state.
+		// An API that keeps answering 500 is retried Retry.maximum times, then the check ends in the error state.
 		[Test]
 		public void ServerErrorIsRetriedThenStops()
 		{
@@ -167,7 +167,7 @@ namespace CancelBid.Tests
 			Assert.AreEqual(3, Call(form, "GetCurState"));
 		}
 
-		// JOB 14: 終了する during a check waits for it, saves CancelBid.dat and ends.
+		// 終了する during a check waits for it, saves CancelBid.dat and ends.
 		[Test]
 		public void ExitWaitsForTheRunningCheckAndSaves()
 		{
@@ -183,7 +183,7 @@ namespace CancelBid.Tests
 			Assert.IsTrue(File.Exists(dat));
 		}
 
-		// JOB 16: the ad timer shows the config's ad page, purged, and closing the dialog clears it.
+		// The ad timer shows the config's ad page, purged, and closing the dialog clears it.
 		[Test]
 		public void AdTimerShowsTheAdPage()
 		{

@@ -14,7 +14,7 @@ namespace CancelBid.Tests
 			Pump(delegate { return ((ToolStripItem)Get(log, "tbtCancel")).Text == "取り消し(&C)"; });
 		}
 
-		// JOBS 9-11: the checked rows are cancelled from the log, a row of another ID after logging in with it,
+		// The checked rows are cancelled from the log, a row of another ID after logging in with it,
 		// the tray goes on with its own ID, and the log is exported as HTML.
 		[Test]
 		public void CancelFromTheLogThenExport()
@@ -67,7 +67,7 @@ namespace CancelBid.Tests
 			StringAssert.Contains("bad2</font></a></td>", text);
 		}
 
-		// JOB 15: with the server's port closed a cancel retries Retry.maximum times, then reports the error;
+		// With the server's port closed a cancel retries Retry.maximum times, then reports the error;
 		// 停止 ends the retrying at once.
 		[Test]
 		public void CancelRetriesThenReportsTheErrorAndStopEndsIt()

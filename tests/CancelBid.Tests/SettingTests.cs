@@ -10,7 +10,7 @@ namespace CancelBid.Tests
 {
 	public class SettingTests : Harness
 	{
-		// JOB 8: a change through 設定 is in force at once; a change of ID takes a session handle for it and logs in as it.
+		// A change through 設定 is in force at once; a change of ID takes a session handle for it and logs in as it.
 		[Test]
 		public void ChangedSettingsTakeEffectAndNewIdLogsIn()
 		{
@@ -46,7 +46,7 @@ namespace CancelBid.Tests
 			return sb.ToString();
 		}
 
-		// JOB 14: CancelBid.dat, written at the exit and read at the start, keeps every field of the settings, the passwords encrypted.
+		// CancelBid.dat, written at the exit and read at the start, keeps every field of the settings, the passwords encrypted.
 		[Test]
 		public void CancelBidDatKeepsEverySetting()
 		{

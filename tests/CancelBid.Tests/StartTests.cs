@@ -15,7 +15,7 @@ namespace CancelBid.Tests
 			Assert.IsTrue(((Form1.BaseTimer)Get(form, "bstmr")).tmr.Enabled, "timers running");
 		}
 
-		// JOBS 1, 5, 7: a first start asks the settings and the session handle, then watches in the tray; the next start loads the token.
+		// A first start asks the settings and the session handle, then watches in the tray; the next start loads the token.
 		[Test]
 		public void FirstStartAsksSettingsAndSessionHandleThenWatches()
 		{
@@ -47,7 +47,7 @@ namespace CancelBid.Tests
 			Assert.That(seen, Has.None.StringContaining("Session Handle"), "the saved token is loaded without asking");
 		}
 
-		// JOB 12: the help menu's version item shows the version.
+		// The help menu's version item shows the version.
 		[Test]
 		public void VersionItemShowsTheVersion()
 		{
@@ -59,7 +59,7 @@ namespace CancelBid.Tests
 			Assert.AreEqual("CancelBid v.1.1.6 / Copyright by " + Company, version);
 		}
 
-		// JOB 7: a wrong verifier comes back with the oauth_problem and nothing is saved; キャンセル leaves the error state.
+		// A wrong verifier comes back with the oauth_problem and nothing is saved; キャンセル leaves the error state.
 		[Test]
 		public void WrongVerifierIsRefusedAndNothingIsSaved()
 		{
@@ -77,7 +77,7 @@ namespace CancelBid.Tests
 			Assert.AreEqual("停止中（Session Handleエラー）", ((NotifyIcon)Get(form, "notifyIcon1")).Text);
 		}
 
-		// JOBS 1, 18: with the trial's stored day past the limit the start ends at the notice; ResetExpire in the config restarts the count.
+		// With the trial's stored day past the limit the start ends at the notice; ResetExpire in the config restarts the count.
 		[Test]
 		public void EndedTrialStopsTheStartUntilTheConfigResetsIt()
 		{
@@ -94,7 +94,7 @@ namespace CancelBid.Tests
 			Assert.AreEqual(DateTime.Today.AddDays(-1).ToString("yyyy/MM/dd"), ConfigValue("v116"));
 		}
 
-		// JOBS 17, 18: F11 held at the start asks the licence server, which refuses; no key is stored and the start runs under the trial.
+		// F11 held at the start asks the licence server, which refuses; no key is stored and the start runs under the trial.
 		[Test]
 		public void ActivationIsRefusedAndLeavesNoKey()
 		{
@@ -113,7 +113,7 @@ namespace CancelBid.Tests
 			AssertWatching();
 		}
 
-		// JOB 2: the config unreachable even at the default address: the notice leads to the homepage and the program ends.
+		// The config unreachable even at the default address: the notice leads to the homepage and the program ends.
 		[Test]
 		public void UnreachableConfigEndsAtTheNotice()
 		{
@@ -123,7 +123,7 @@ namespace CancelBid.Tests
 			Assert.IsTrue(form.IsDisposed);
 		}
 
-		// JOB 17: F5 and F12 held at the start: the config address and an own application id are saved, every API call carries the own id and no trial runs.
+		// F5 and F12 held at the start: the config address and an own application id are saved, every API call carries the own id and no trial runs.
 		[Test]
 		public void OwnApplicationIdIsUsedWithoutTrial()
 		{
